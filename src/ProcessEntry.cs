@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using CommonInterop;
 
 namespace NativeAccess
 {
@@ -155,6 +156,12 @@ namespace NativeAccess
 
         public static ProcessEntry Start(string path, string arguments)
         {
+            int processID;
+            if (NativeInterop.Shell.CreateProcess(path, arguments, out processID) == 0)
+            {
+                return new ProcessEntry(processID);
+            }
+            // The program could not be started.
             return null;
         }
     }

@@ -1,3 +1,5 @@
+using System.Net;
+
 namespace NativeAccess.Net
 {
 	/// <summary>

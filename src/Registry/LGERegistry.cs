@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Web;
 
 namespace NativeAccess.Registry
 {

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Net.Sockets;
 
 namespace NativeAccess.Net.Sockets
 {
@@ -162,6 +163,16 @@ namespace NativeAccess.Net.Sockets
 			// Writes go straight to Socket.Send with no buffering in this class, which is why
 			// Flush has nothing to do.
 			Socket.Send(buffer, offset, count);
+		}
+
+		/// <summary>
+		/// Closes the <see cref="Socket" /> when this <see cref="NetworkStream" /> owns it.
+		/// </summary>
+		protected override void Dispose(bool disposing) {
+			if (disposing && ownsSocket) {
+				Socket.Close();
+			}
+			base.Dispose(disposing);
 		}
 
 		#endregion
