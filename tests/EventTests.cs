@@ -18,6 +18,7 @@ namespace NativeAccess.Tests
                 Assert.Equal("job", opened.ToString());
                 Assert.False(created.Wait(0));
                 opened.Set();
+                Assert.True(created.Wait(1000));
                 Assert.True(created.Wait());
                 Assert.Equal(WAIT_OBJECT_0, Event.WaitOne(created, 0));
                 created.Reset();

@@ -12,7 +12,7 @@ namespace NativeAccess.Tests
         {
             TcpListener listener = Listen();
             using (Net.Sockets.NetworkStream stream = new Net.Sockets.NetworkStream(Connect(listener)))
-            using (TcpClient peer = listener.AcceptTcpClient())
+            using (TcpClient peer = Accept(listener))
             {
                 stream.Write(Encoding.ASCII.GetBytes("ping"), 0, 4);
                 byte[] received = new byte[4];
@@ -35,8 +35,8 @@ namespace NativeAccess.Tests
             TcpListener listener = Listen();
             Net.Sockets.Socket kept = Connect(listener);
             Net.Sockets.Socket owned = Connect(listener);
-            using (TcpClient keptPeer = listener.AcceptTcpClient())
-            using (TcpClient ownedPeer = listener.AcceptTcpClient())
+            using (TcpClient keptPeer = Accept(listener))
+            using (TcpClient ownedPeer = Accept(listener))
             {
                 new Net.Sockets.NetworkStream(kept, false).Dispose();
                 new Net.Sockets.NetworkStream(owned, true).Dispose();
@@ -65,6 +65,16 @@ namespace NativeAccess.Tests
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             return listener;
+        }
+
+        /// <summary>
+        /// The peer's reads time out, so a broken stream fails the test rather than hanging it.
+        /// </summary>
+        private static TcpClient Accept(TcpListener listener)
+        {
+            TcpClient peer = listener.AcceptTcpClient();
+            peer.ReceiveTimeout = 5000;
+            return peer;
         }
 
         private static Net.Sockets.Socket Connect(TcpListener listener)
