@@ -43,8 +43,7 @@ namespace NativeInterop
                 {
                     wait = new EventWaitHandle(initialState, manualReset ? EventResetMode.ManualReset : EventResetMode.AutoReset);
                 }
-                handle = this.NewHandle();
-                this.events.Add(handle, Tuple.Create(name, wait));
+                handle = this.AddEvent(name, wait);
             }
             return 0;
         }
@@ -59,8 +58,7 @@ namespace NativeInterop
                 {
                     return ERROR_INVALID_HANDLE;
                 }
-                handle = this.NewHandle();
-                this.events.Add(handle, Tuple.Create(name, wait));
+                handle = this.AddEvent(name, wait);
             }
             return 0;
         }
@@ -245,6 +243,13 @@ namespace NativeInterop
         private IntPtr NewHandle()
         {
             return new IntPtr(Interlocked.Increment(ref this.lastHandle));
+        }
+
+        private IntPtr AddEvent(string name, EventWaitHandle wait)
+        {
+            IntPtr handle = this.NewHandle();
+            this.events.Add(handle, Tuple.Create(name, wait));
+            return handle;
         }
 
         private EventWaitHandle FindEvent(string name)
