@@ -239,11 +239,11 @@ namespace NativeInterop
         public int GetMemoryInfo(out uint totalPhysical, out uint availablePhysical, out uint totalVirtual, out uint availableVirtual, out int load)
         {
             string[] fields = Fields();
-            totalPhysical = fields == null ? 0 : Number<uint>(fields[0]);
-            availablePhysical = fields == null ? 0 : Number<uint>(fields[1]);
-            totalVirtual = fields == null ? 0 : Number<uint>(fields[2]);
-            availableVirtual = fields == null ? 0 : Number<uint>(fields[3]);
-            load = fields == null ? 0 : Number<int>(fields[4]);
+            totalPhysical = Field<uint>(fields, 0);
+            availablePhysical = Field<uint>(fields, 1);
+            totalVirtual = Field<uint>(fields, 2);
+            availableVirtual = Field<uint>(fields, 3);
+            load = Field<int>(fields, 4);
             return fields == null ? ERROR_NOT_FOUND : 0;
         }
 
@@ -283,11 +283,19 @@ namespace NativeInterop
             return text == null ? null : text.Split(',');
         }
 
+        /// <summary>
+        /// The field at index, or the type's default when the key is absent.
+        /// </summary>
+        private static T Field<T>(string[] fields, int index)
+        {
+            return fields == null ? default(T) : Number<T>(fields[index]);
+        }
+
         private static int ReadPair(out int first, out int second, [CallerMemberName] string method = null)
         {
             string[] fields = Fields(method);
-            first = fields == null ? 0 : Number<int>(fields[0]);
-            second = fields == null ? 0 : Number<int>(fields[1]);
+            first = Field<int>(fields, 0);
+            second = Field<int>(fields, 1);
             return fields == null ? ERROR_NOT_FOUND : 0;
         }
 
