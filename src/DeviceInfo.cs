@@ -556,6 +556,8 @@ namespace NativeAccess
             get
             {
                 byte status;
+                if (NativeInterop.SystemInfo == null)
+                    return 0;
                 NativeInterop.SystemInfo.GetBatteryPowerStatus(out status);
                 // Casting a byte to the enum never throws. A value with no matching member comes
                 // through as a bare number.
@@ -568,6 +570,8 @@ namespace NativeAccess
             get
             {
                 byte status;
+                if (NativeInterop.SystemInfo == null)
+                    return 0;
                 NativeInterop.SystemInfo.GetBatteryChargeStatus(out status);
                 return (BatteryChargeStatus)status;
             }
@@ -578,6 +582,8 @@ namespace NativeAccess
             get
             {
                 byte level;
+                if (NativeInterop.SystemInfo == null)
+                    return 0;
                 NativeInterop.SystemInfo.GetBatteryPowerLevel(out level);
                 return level;
             }
@@ -588,6 +594,8 @@ namespace NativeAccess
             get
             {
                 int voltage;
+                if (NativeInterop.SystemInfo == null)
+                    return 0;
                 NativeInterop.SystemInfo.GetBatteryVoltage(out voltage);
                 return voltage;
             }
@@ -598,6 +606,8 @@ namespace NativeAccess
             get
             {
                 int current;
+                if (NativeInterop.SystemInfo == null)
+                    return 0;
                 NativeInterop.SystemInfo.GetBatteryCurrent(out current);
                 return current;
             }
@@ -608,6 +618,8 @@ namespace NativeAccess
             get
             {
                 int averageCurrent;
+                if (NativeInterop.SystemInfo == null)
+                    return 0;
                 NativeInterop.SystemInfo.GetBatteryAverageCurrent(out averageCurrent);
                 return averageCurrent;
             }
@@ -618,6 +630,8 @@ namespace NativeAccess
             get
             {
                 int averageInterval;
+                if (NativeInterop.SystemInfo == null)
+                    return 0;
                 NativeInterop.SystemInfo.GetBatteryAverageInterval(out averageInterval);
                 return averageInterval;
             }
@@ -628,6 +642,8 @@ namespace NativeAccess
             get
             {
                 int mAHourConsumed;
+                if (NativeInterop.SystemInfo == null)
+                    return 0;
                 NativeInterop.SystemInfo.GetBatterymAHourConsumed(out mAHourConsumed);
                 return mAHourConsumed;
             }
@@ -638,6 +654,8 @@ namespace NativeAccess
             get
             {
                 int temperature;
+                if (NativeInterop.SystemInfo == null)
+                    return 0;
                 NativeInterop.SystemInfo.GetBatteryTemperature(out temperature);
                 // The native temperature is in tenths: a raw 253 becomes 25.3f. Dividing by 10.0f
                 // keeps the fraction, where integer division by 10 would give 25.
@@ -650,6 +668,8 @@ namespace NativeAccess
             get
             {
                 byte status;
+                if (NativeInterop.SystemInfo == null)
+                    return 0;
                 NativeInterop.SystemInfo.GetBatteryChemistry(out status);
                 return (BatteryChemistry)status;
             }
@@ -662,7 +682,7 @@ namespace NativeAccess
                 string operatorName;
                 // Any nonzero status gives null, so callers see null both for failure and for no
                 // operator.
-                if (NativeInterop.SystemInfo.GetCurrentOperatorName(out operatorName) != 0)
+                if (NativeInterop.SystemInfo == null || NativeInterop.SystemInfo.GetCurrentOperatorName(out operatorName) != 0)
                     return null;
                 return operatorName;
             }
@@ -673,6 +693,8 @@ namespace NativeAccess
             get
             {
                 int signalStrength;
+                if (NativeInterop.SystemInfo == null)
+                    return 0;
                 NativeInterop.SystemInfo.GetPhoneSignalStrength(out signalStrength);
                 return signalStrength;
             }
@@ -683,6 +705,8 @@ namespace NativeAccess
             get
             {
                 uint systemAvailable;
+                if (NativeInterop.SystemInfo == null)
+                    return 0;
                 NativeInterop.SystemInfo.GetCellularSystemAvailable(out systemAvailable);
                 // Casting the uint to CellularSystem never throws, and unmatched values pass
                 // through unchanged.
@@ -695,6 +719,8 @@ namespace NativeAccess
             get
             {
                 uint systemConnected;
+                if (NativeInterop.SystemInfo == null)
+                    return 0;
                 NativeInterop.SystemInfo.GetCellularSystemConnected(out systemConnected);
                 return (CellularSystem)systemConnected;
             }
@@ -707,12 +733,20 @@ namespace NativeAccess
                 // Six bytes, the length of a MAC address, must exist before the native call writes
                 // through the array's address.
                 byte[] macAddr = new byte[6];
+                if (NativeInterop.SystemInfo == null)
+                    return macAddr;
                 // Pinned so the garbage collector cannot move the array while native code writes
                 // through the raw address. The pin is released right after the call, before the
                 // array is returned.
                 var pinnedMacAddr = Microsoft.Phone.InteropServices.GCHandle.Alloc(macAddr, System.Runtime.InteropServices.GCHandleType.Pinned);
-                NativeInterop.SystemInfo.GetWiFiMacAddress(pinnedMacAddr.AddrOfPinnedObject());
-                pinnedMacAddr.Free();
+                try
+                {
+                    NativeInterop.SystemInfo.GetWiFiMacAddress(pinnedMacAddr.AddrOfPinnedObject());
+                }
+                finally
+                {
+                    pinnedMacAddr.Free();
+                }
                 return macAddr;
             }
         }
@@ -724,9 +758,17 @@ namespace NativeAccess
                 // Same pinning rule as WiFiMacAddress: the array stays fixed only for the duration
                 // of the native call.
                 byte[] macAddr = new byte[6];
+                if (NativeInterop.SystemInfo == null)
+                    return macAddr;
                 var pinnedMacAddr = Microsoft.Phone.InteropServices.GCHandle.Alloc(macAddr, System.Runtime.InteropServices.GCHandleType.Pinned);
-                NativeInterop.SystemInfo.GetBluetoothMacAddress(pinnedMacAddr.AddrOfPinnedObject());
-                pinnedMacAddr.Free();
+                try
+                {
+                    NativeInterop.SystemInfo.GetBluetoothMacAddress(pinnedMacAddr.AddrOfPinnedObject());
+                }
+                finally
+                {
+                    pinnedMacAddr.Free();
+                }
                 return macAddr;
             }
         }

@@ -97,6 +97,19 @@ namespace NativeAccess.Tests
         }
 
         [Fact]
+        public void AValueLGsDriverRefusesGoesToTheStandardRegistry()
+        {
+            Device.UseProfile("DeviceManufacturer=LGE", "LGERegistryError=5");
+            string log = Device.Log(delegate
+            {
+                Registry.Registry.SetDwordValue(@"HKEY_LOCAL_MACHINE\A", "Count", 1);
+                Registry.Registry.SetStringValue(@"HKEY_CURRENT_USER\A", "Name", "v");
+            });
+
+            Assert.Equal("device: RegSetDwordValue HKEY_LOCAL_MACHINE\\A Count 1\ndevice: RegSetStringValue HKEY_CURRENT_USER\\A Name v\n", log.Replace("\r", ""));
+        }
+
+        [Fact]
         public void ConfigurationXmlGoesThroughLGsDriver()
         {
             bool processed = false;

@@ -6,7 +6,8 @@ namespace NativeAccess.Registry
 {
     /// <summary>
     /// Each operation first goes through the device maker's native interface. If that throws for
-    /// any reason, the same operation is repeated through the base Registry.
+    /// any reason, or a value set reports failure, the same operation is repeated through the base
+    /// Registry.
     /// </summary>
     public class LGERegistry : Registry
     {
@@ -90,13 +91,15 @@ namespace NativeAccess.Registry
                     {
                         int hkey = 2;
                         LGEInterop.SystemInfo.RegSetValueDWORD(out hkey, subkeyName, valueName, out value, out retVal);
-                        return true;
+                        if (retVal == 0)
+                            return true;
                     }
                     else if (root == "HKEY_CURRENT_USER")
                     {
                         int hkey = 1;
                         LGEInterop.SystemInfo.RegSetValueDWORD(out hkey, subkeyName, valueName, out value, out retVal);
-                        return true;
+                        if (retVal == 0)
+                            return true;
                     }
                 }
                 return base.RegSetDwordValue(keyName, valueName, value);
@@ -122,13 +125,15 @@ namespace NativeAccess.Registry
                     {
                         int hkey = 2;
                         LGEInterop.SystemInfo.RegSetValueSZ(out hkey, subkeyName, valueName, value, out retVal);
-                        return true;
+                        if (retVal == 0)
+                            return true;
                     }
                     else if (root == "HKEY_CURRENT_USER")
                     {
                         int hkey = 1;
                         LGEInterop.SystemInfo.RegSetValueSZ(out hkey, subkeyName, valueName, value, out retVal);
-                        return true;
+                        if (retVal == 0)
+                            return true;
                     }
                 }
                 return base.RegSetStringValue(keyName, valueName, value); 

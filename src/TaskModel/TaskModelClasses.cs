@@ -26,10 +26,15 @@ namespace NativeAccess.TaskModel
             // The buffer is pinned so the garbage collector cannot move it while native code reads
             // from its address.
             GCHandle bufferHandle = GCHandle.Alloc(buffer, GCHandleType.Pinned);
-            NativeInterop.EMClient.DeserializePropertyBag(bufferHandle.AddrOfPinnedObject(), buffer.Length, out propBagHandle);
-            // The pin is released as soon as the native call returns; if that call throws, the
-            // handle is never freed and the buffer stays pinned.
-            bufferHandle.Free();
+            try
+            {
+                NativeInterop.EMClient.DeserializePropertyBag(bufferHandle.AddrOfPinnedObject(), buffer.Length, out propBagHandle);
+            }
+            finally
+            {
+                // The pin is released as soon as the native call returns, or throws.
+                bufferHandle.Free();
+            }
             this.Handle = propBagHandle;
         }
 

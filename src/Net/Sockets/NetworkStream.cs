@@ -76,7 +76,7 @@ namespace NativeAccess.Net.Sockets
 		/// Gets a value indicating whether the <see cref="NetworkStream" /> supports reading.
 		/// </summary>
 		public override bool CanRead {
-			get { return true; }
+			get { return access != FileAccess.Write; }
 		}
 
 		/// <summary>
@@ -92,7 +92,7 @@ namespace NativeAccess.Net.Sockets
 		/// Gets a value indicating whether the <see cref="NetworkStream" /> supports writing.
 		/// </summary>
 		public override bool CanWrite {
-			get { return true; }
+			get { return access != FileAccess.Read; }
 		}
 
 		/// <summary>
