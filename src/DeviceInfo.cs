@@ -21,7 +21,7 @@ namespace NativeAccess
                 // A native call that succeeds but gives an empty string still falls through to
                 // DeviceExtendedProperties. Native-only getters such as Model return an empty
                 // string as it is.
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetDeviceManufacturer(out manufacturer) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetDeviceManufacturer(out manufacturer) == ErrorSuccess)
                 {
                     if (!string.IsNullOrEmpty(manufacturer))
                         return manufacturer;
@@ -42,7 +42,7 @@ namespace NativeAccess
                 string model;
                 // Native-only: when SystemInfo is null or the call returns nonzero, the result is
                 // null.
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetDeviceModel(out model) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetDeviceModel(out model) == ErrorSuccess)
                     return model;
                 return null; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -55,7 +55,7 @@ namespace NativeAccess
                 string name;
                 // Same rule as Manufacturer: an empty native name counts as absent, and the
                 // managed "DeviceName" property is tried instead.
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetDeviceName(out name) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetDeviceName(out name) == ErrorSuccess)
                 {
                     if (!string.IsNullOrEmpty(name))
                         return name;
@@ -72,7 +72,7 @@ namespace NativeAccess
             get
             {
                 string friendlyName;
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetDeviceFriendlyName(out friendlyName) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetDeviceFriendlyName(out friendlyName) == ErrorSuccess)
                     return friendlyName;
                 return null; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -96,7 +96,7 @@ namespace NativeAccess
             get
             {
                 string oemName;
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetOEMName(out oemName) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetOEMName(out oemName) == ErrorSuccess)
                     return oemName;
                 return null; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -107,7 +107,7 @@ namespace NativeAccess
             get
             {
                 string oemDeviceName;
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetOEMDeviceName(out oemDeviceName) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetOEMDeviceName(out oemDeviceName) == ErrorSuccess)
                     return oemDeviceName;
                 return null; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -118,7 +118,7 @@ namespace NativeAccess
             get
             {
                 string mobileOperatorName;
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetMobileOperatorName(out mobileOperatorName) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetMobileOperatorName(out mobileOperatorName) == ErrorSuccess)
                     return mobileOperatorName;
                 return null; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -129,7 +129,7 @@ namespace NativeAccess
             get
             {
                 string mobileOperatorDeviceName;
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetMobileOperatorDeviceName(out mobileOperatorDeviceName) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetMobileOperatorDeviceName(out mobileOperatorDeviceName) == ErrorSuccess)
                     return mobileOperatorDeviceName;
                 return null; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -142,7 +142,7 @@ namespace NativeAccess
                 string firmwareRevision;
                 // An empty native firmware revision falls back to "DeviceFirmwareVersion", as in
                 // Manufacturer.
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetDeviceFirmwareRevision(out firmwareRevision) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetDeviceFirmwareRevision(out firmwareRevision) == ErrorSuccess)
                 {
                     if (!string.IsNullOrEmpty(firmwareRevision))
                         return firmwareRevision;
@@ -161,7 +161,7 @@ namespace NativeAccess
                 string hardwareRevision;
                 // An empty native hardware revision falls back to "DeviceHardwareVersion", as in
                 // Manufacturer.
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetDeviceHardwareRevision(out hardwareRevision) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetDeviceHardwareRevision(out hardwareRevision) == ErrorSuccess)
                 {
                     if (!string.IsNullOrEmpty(hardwareRevision))
                         return hardwareRevision;
@@ -178,7 +178,7 @@ namespace NativeAccess
             get
             {
                 string radioSoftwareRevision;
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetRadioSoftwareRevision(out radioSoftwareRevision) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetRadioSoftwareRevision(out radioSoftwareRevision) == ErrorSuccess)
                     return radioSoftwareRevision;
                 return null; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -189,7 +189,7 @@ namespace NativeAccess
             get
             {
                 string radioHardwareRevision;
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetRadioHardwareRevision(out radioHardwareRevision) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetRadioHardwareRevision(out radioHardwareRevision) == ErrorSuccess)
                     return radioHardwareRevision;
                 return null; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -200,7 +200,7 @@ namespace NativeAccess
             get
             {
                 string bootloaderVersion;
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetBootloaderVersion(out bootloaderVersion) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetBootloaderVersion(out bootloaderVersion) == ErrorSuccess)
                     return bootloaderVersion;
                 return null; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -211,7 +211,7 @@ namespace NativeAccess
             get
             {
                 string socVersion;
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetSoCVersion(out socVersion) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetSoCVersion(out socVersion) == ErrorSuccess)
                     return socVersion;
                 return null; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -222,7 +222,7 @@ namespace NativeAccess
             get
             {
                 string romVersion;
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetROMVersion(out romVersion) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetROMVersion(out romVersion) == ErrorSuccess)
                     return romVersion;
                 return null; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -233,7 +233,7 @@ namespace NativeAccess
             get
             {
                 string romLanguage;
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetROMLanguage(out romLanguage) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetROMLanguage(out romLanguage) == ErrorSuccess)
                     return romLanguage;
                 return null; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -244,7 +244,7 @@ namespace NativeAccess
             get
             {
                 int type;
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetChassisType(out type) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetChassisType(out type) == ErrorSuccess)
                     return type;
                 // When the native value is unavailable this returns 1, not 0 as the other integer
                 // getters do. Callers cannot tell it apart from a native answer of 1.
@@ -257,7 +257,7 @@ namespace NativeAccess
             get
             {
                 string name;
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetProcessorName(out name) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetProcessorName(out name) == ErrorSuccess)
                     return name;
                 return null; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -268,7 +268,7 @@ namespace NativeAccess
             get
             {
                 string manufacturer;
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetProcessorManufacturer(out manufacturer) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetProcessorManufacturer(out manufacturer) == ErrorSuccess)
                     return manufacturer;
                 return null; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -279,7 +279,7 @@ namespace NativeAccess
             get
             {
                 string core;
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetProcessorCore(out core) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetProcessorCore(out core) == ErrorSuccess)
                     return core;
                 return null; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -290,7 +290,7 @@ namespace NativeAccess
             get
             {
                 int processorVersion;
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetProcessorVersion(out processorVersion) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetProcessorVersion(out processorVersion) == ErrorSuccess)
                     return processorVersion;
                 // Integer getters return 0 on failure, which cannot be told apart from a real zero
                 // reading.
@@ -303,7 +303,7 @@ namespace NativeAccess
             get
             {
                 int processorRevision;
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetProcessorRevision(out processorRevision) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetProcessorRevision(out processorRevision) == ErrorSuccess)
                     return processorRevision;
                 return 0; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -314,7 +314,7 @@ namespace NativeAccess
             get
             {
                 int processorCoreRevision;
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetProcessorCoreRevision(out processorCoreRevision) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetProcessorCoreRevision(out processorCoreRevision) == ErrorSuccess)
                     return processorCoreRevision;
                 return 0; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -325,7 +325,7 @@ namespace NativeAccess
             get
             {
                 string processorCatalogNumber;
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetProcessorCatalogNumber(out processorCatalogNumber) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetProcessorCatalogNumber(out processorCatalogNumber) == ErrorSuccess)
                     return processorCatalogNumber;
                 return null; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -336,7 +336,7 @@ namespace NativeAccess
             get
             {
                 int processorInstructionSet;
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetProcessorInstructionSet(out processorInstructionSet) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetProcessorInstructionSet(out processorInstructionSet) == ErrorSuccess)
                     return processorInstructionSet;
                 return 0; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -347,7 +347,7 @@ namespace NativeAccess
             get
             {
                 int processorClockSpeed;
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetProcessorClockSpeed(out processorClockSpeed) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetProcessorClockSpeed(out processorClockSpeed) == ErrorSuccess)
                     return processorClockSpeed;
                 return 0; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -361,7 +361,7 @@ namespace NativeAccess
                 int screenHeight;
                 // Width and height come from one native call, but each property makes its own
                 // call, so reading both costs two calls.
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetScreenResolution(out screenWidth, out screenHeight) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetScreenResolution(out screenWidth, out screenHeight) == ErrorSuccess)
                     return screenWidth;
                 return 0; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -373,7 +373,7 @@ namespace NativeAccess
             {
                 int screenWidth;
                 int screenHeight;
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetScreenResolution(out screenWidth, out screenHeight) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetScreenResolution(out screenWidth, out screenHeight) == ErrorSuccess)
                     return screenHeight;
                 return 0; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -387,7 +387,7 @@ namespace NativeAccess
                 int vres;
                 // As with ScreenWidth and ScreenHeight, each of the two DPI properties makes its
                 // own GetScreenDPIRes call.
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetScreenDPIRes(out hres, out vres) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetScreenDPIRes(out hres, out vres) == ErrorSuccess)
                     return hres;
                 return 0; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -399,7 +399,7 @@ namespace NativeAccess
             {
                 int hres;
                 int vres;
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetScreenDPIRes(out hres, out vres) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetScreenDPIRes(out hres, out vres) == ErrorSuccess)
                     return vres;
                 return 0; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -410,7 +410,7 @@ namespace NativeAccess
             get
             {
                 int colorBits;
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetScreenColorDepth(out colorBits) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetScreenColorDepth(out colorBits) == ErrorSuccess)
                     return colorBits;
                 return 0; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -421,7 +421,7 @@ namespace NativeAccess
             get
             {
                 int colorPlanes;
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetScreenColorPlanes(out colorPlanes) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetScreenColorPlanes(out colorPlanes) == ErrorSuccess)
                     return colorPlanes;
                 return 0; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -432,7 +432,7 @@ namespace NativeAccess
             get
             {
                 int numColors;
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetScreenNumColors(out numColors) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetScreenNumColors(out numColors) == ErrorSuccess)
                     return numColors;
                 return 0; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -451,7 +451,7 @@ namespace NativeAccess
                 // different properties come from different moments and need not add up. The native
                 // values are uint and widen to long without sign loss, so sizes above int.MaxValue
                 // stay positive.
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetMemoryInfo(out totalPhysicalMemory, out availablePhysicalMemory, out totalVirtualMemory, out availableVirtualMemory, out memoryLoad) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetMemoryInfo(out totalPhysicalMemory, out availablePhysicalMemory, out totalVirtualMemory, out availableVirtualMemory, out memoryLoad) == ErrorSuccess)
                     return totalPhysicalMemory;
                 object result;
                 // Only total physical memory has a managed fallback. Unboxing with (long) needs
@@ -472,7 +472,7 @@ namespace NativeAccess
                 uint totalVirtualMemory;
                 uint availableVirtualMemory;
                 int memoryLoad;
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetMemoryInfo(out totalPhysicalMemory, out availablePhysicalMemory, out totalVirtualMemory, out availableVirtualMemory, out memoryLoad) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetMemoryInfo(out totalPhysicalMemory, out availablePhysicalMemory, out totalVirtualMemory, out availableVirtualMemory, out memoryLoad) == ErrorSuccess)
                     return availablePhysicalMemory;
                 return 0; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -487,7 +487,7 @@ namespace NativeAccess
                 uint totalVirtualMemory;
                 uint availableVirtualMemory;
                 int memoryLoad;
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetMemoryInfo(out totalPhysicalMemory, out availablePhysicalMemory, out totalVirtualMemory, out availableVirtualMemory, out memoryLoad) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetMemoryInfo(out totalPhysicalMemory, out availablePhysicalMemory, out totalVirtualMemory, out availableVirtualMemory, out memoryLoad) == ErrorSuccess)
                     return totalVirtualMemory;
                 return 0; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -502,7 +502,7 @@ namespace NativeAccess
                 uint totalVirtualMemory;
                 uint availableVirtualMemory;
                 int memoryLoad;
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetMemoryInfo(out totalPhysicalMemory, out availablePhysicalMemory, out totalVirtualMemory, out availableVirtualMemory, out memoryLoad) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetMemoryInfo(out totalPhysicalMemory, out availablePhysicalMemory, out totalVirtualMemory, out availableVirtualMemory, out memoryLoad) == ErrorSuccess)
                     return availableVirtualMemory;
                 return 0; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -520,7 +520,7 @@ namespace NativeAccess
                 uint totalVirtualMemory;
                 uint availableVirtualMemory;
                 int memoryLoad;
-                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetMemoryInfo(out totalPhysicalMemory, out availablePhysicalMemory, out totalVirtualMemory, out availableVirtualMemory, out memoryLoad) == 0)
+                if (NativeInterop.SystemInfo != null && NativeInterop.SystemInfo.GetMemoryInfo(out totalPhysicalMemory, out availablePhysicalMemory, out totalVirtualMemory, out availableVirtualMemory, out memoryLoad) == ErrorSuccess)
                     return memoryLoad;
                 return 0; // no Microsoft.Phone.Info.DeviceExtendedProperties property
             }
@@ -682,7 +682,7 @@ namespace NativeAccess
                 string operatorName;
                 // Any nonzero status gives null, so callers see null both for failure and for no
                 // operator.
-                if (NativeInterop.SystemInfo == null || NativeInterop.SystemInfo.GetCurrentOperatorName(out operatorName) != 0)
+                if (NativeInterop.SystemInfo == null || NativeInterop.SystemInfo.GetCurrentOperatorName(out operatorName) != ErrorSuccess)
                     return null;
                 return operatorName;
             }
