@@ -130,8 +130,7 @@ namespace NativeAccess.Net.Sockets
 		public override int Read(byte[] buffer, int offset, int count) {
 			// The count from Socket.Recieve is returned unchanged. Stream readers take a return of
 			// 0 as end of stream.
-			int num = Socket.Recieve(buffer, offset, count);
-			return num;
+			return Socket.Recieve(buffer, offset, count);
 		}
 
 		/// <summary>
