@@ -667,11 +667,11 @@ namespace NativeAccess
         {
             get
             {
-                byte status;
+                byte chemistry;
                 if (NativeInterop.SystemInfo == null)
                     return 0;
-                NativeInterop.SystemInfo.GetBatteryChemistry(out status);
-                return (BatteryChemistry)status;
+                NativeInterop.SystemInfo.GetBatteryChemistry(out chemistry);
+                return (BatteryChemistry)chemistry;
             }
         }
 
