@@ -11,7 +11,7 @@ using NativeAccess.TaskModel;
 namespace Example
 {
     /// <summary>
-    /// Runs each of the library's ten jobs once on the device profile and prints what comes back.
+    /// Uses each part of the library once on the device profile and prints what comes back.
     /// </summary>
     internal static class Program
     {
